@@ -70,12 +70,12 @@ public class ConsoleController : MonoBehaviour
                 break;
 
             case "Delete saves":
-                // The save lives at persistentDataPath/UpStairs.sav. When it is missing, no scene
+                // The save lives at persistentDataPath/ThePit.sav, where GameController writes it. When it is missing, no scene
                 // is reloaded.
-                if (File.Exists(Application.persistentDataPath + "/UpStairs.sav"))
+                if (File.Exists(Application.persistentDataPath + "/ThePit.sav"))
                 {
                     Text.text += "\n Deleting saved data";
-                    File.Delete(Application.persistentDataPath + "/UpStairs.sav");
+                    File.Delete(Application.persistentDataPath + "/ThePit.sav");
                     Text.text += "\n Reloading";
                     SceneManager.LoadScene("InterStage", LoadSceneMode.Single);
                 }

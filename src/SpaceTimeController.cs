@@ -11,7 +11,7 @@ public class SpaceTimeController : MonoBehaviour
     public bool isRewinding = false;
     public AudioSource[] rewindSFX;
     public GameObject invertColorMask;
-    public VHSPostProcessEffect[] vhs;
+    public VHS[] vhs;
     public GameObject Player;
     public GameObject portal;
     public GameObject OpenedPortal;
@@ -24,7 +24,7 @@ public class SpaceTimeController : MonoBehaviour
         // Index 0 is taken as the music and index 1 as the rewind sound, so the camera needs at
         // least two AudioSources.
         rewindSFX = GameObject.FindGameObjectWithTag("MainCamera").gameObject.GetComponents<AudioSource>();
-        vhs = GameObject.FindGameObjectWithTag("MainCamera").gameObject.GetComponents<VHSPostProcessEffect>();
+        vhs = GameObject.FindGameObjectWithTag("MainCamera").gameObject.GetComponents<VHS>();
         invertColorMask = GameObject.Find("InvertColorMask");
         Player = GameObject.FindGameObjectWithTag("Player");
         OpenedPortal = GameObject.FindGameObjectWithTag("Portal");

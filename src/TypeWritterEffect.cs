@@ -29,10 +29,10 @@ public class TypeWritterEffect : MonoBehaviour
     {
         // Realtime wait ignores timeScale, so typing carries on while the game is paused.
         yield return new WaitForSecondsRealtime(10f);
-        if(i < input.text.Length-1)
+        if(i < input.text.Length)
         {
-            i++;
             Output.text = Output.text + (Characters[i].ToString());
+            i++;
         }
 
     }

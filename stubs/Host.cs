@@ -1,0 +1,120 @@
+// The host part of the engine stand-in: what the example and the tests use to do the engine's part
+// (run frames, press keys, set the build list and the data folder, make prefabs, use the editor, and
+// reset the whole world between tests).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEditor;
+using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        public static float FrameTime = 1f / 60f;
+        public static bool Quitting;
+        public static readonly List<Exception> Errors = new List<Exception>();
+        public static readonly List<RenderTexture> Rendered = new List<RenderTexture>();
+        public static readonly List<(Vector3 center, float radius, Color color)> Gizmos = new List<(Vector3, float, Color)>();
+        public static AudioMixerSnapshot ActiveSnapshot;
+        public static readonly List<EditorWindow> Windows = new List<EditorWindow>();
+        public static EditorWindow Shown;
+        public static string PickedFile;
+        internal static string Clicked;
+
+        public static IEnumerable<GameObject> Objects => Engine.objects.ToList();
+
+        public static void SetBuildList(params string[] scenes)
+        {
+            SceneManager.build.Clear();
+            SceneManager.build.AddRange(scenes);
+        }
+
+        public static void SetDataPath(string path) => Application.persistentDataPath = path;
+
+        // Loads a scene at once, as the engine does at start.
+        public static void Load(string scene)
+        {
+            SceneManager.LoadScene(scene);
+            SceneManager.Switch();
+        }
+
+        public static void Frame(int count = 1)
+        {
+            for (int i = 0; i < count && !Quitting; i++) Engine.Frame();
+        }
+
+        public static void Press(KeyCode key)
+        {
+            if (Input.held.Add(key)) Input.down.Add(key);
+        }
+
+        public static void Release(KeyCode key)
+        {
+            if (Input.held.Remove(key)) Input.up.Add(key);
+        }
+
+        // Holds exactly these keys: presses the new ones and releases the others.
+        public static void Hold(IEnumerable<KeyCode> keys)
+        {
+            foreach (KeyCode key in Input.held.Except(keys).ToList()) Release(key);
+            foreach (KeyCode key in keys) Press(key);
+        }
+
+        public static void SetAxis(string axis, float value) => Input.axes[axis] = value;
+
+        // An object kept out of the scene, to be copied by Instantiate.
+        public static GameObject Prefab(string name)
+        {
+            GameObject prefab = new GameObject(name);
+            Engine.MakePrefab(prefab);
+            return prefab;
+        }
+
+        public static void DrawGizmos()
+        {
+            Gizmos.Clear();
+            foreach (MonoBehaviour b in Engine.Behaviours()) Engine.Send(b, "OnDrawGizmos");
+        }
+
+        public static void RunMenuItem(string path)
+        {
+            MethodInfo item = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+                .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .First(m => m.GetCustomAttribute<MenuItem>()?.menuItem == path);
+            item.Invoke(null, null);
+        }
+
+        // Draws the shown window's GUI once with the label clicked.
+        public static void Click(string label)
+        {
+            Clicked = label;
+            MethodInfo onGui = Shown.GetType().GetMethod("OnGUI", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            onGui.Invoke(Shown, null);
+            Clicked = null;
+        }
+
+        public static void Reset()
+        {
+            Engine.Clear();
+            SceneManager.Reset();
+            Input.held.Clear();
+            Input.down.Clear();
+            Input.up.Clear();
+            Input.axes.Clear();
+            Time.timeScale = 1f;
+            Time.time = 0f;
+            Screen.SetResolution(1920, 1080, true);
+            Cursor.visible = true;
+            Quitting = false;
+            Errors.Clear();
+            Gizmos.Clear();
+            Windows.Clear();
+            Shown = null;
+            PickedFile = null;
+            ActiveSnapshot = null;
+        }
+    }
+}
