@@ -92,17 +92,19 @@ public static class SceneBuilder
                 Label("Thanks for playing", 0, 0);
                 break;
             case "Level1":
+                Level1();
+                break;
             case "Level2":
-                Level();
+                Level2();
                 break;
         }
     }
 
     /// <summary>
-    /// A level: camera, bars, ground, a wall at the left, the Door at x 4, pause, and the player at
-    /// the spawner.
+    /// A level: camera, bars, ground, a wall at the left, the Door, pause, a light that follows the
+    /// player, and the player at the spawner.
     /// </summary>
-    public static void Level()
+    public static Camera Level(float doorX = 4f)
     {
         Camera camera = Camera();
         camera.gameObject.AddComponent<CameraController>();
@@ -113,25 +115,325 @@ public static class SceneBuilder
         Add<Slider>("StaminaBar");
         Add<SpriteRenderer>("InvertColorMask").enabled = false;
         Add<SpriteRenderer>("Background").material = BackgroundMaterial;
-        Solid("Ground", GroundLayer, new Vector2(0, -1), new Vector2(40, 1)).tag = "Ground";
-        Solid("Wall", WallLayer, new Vector2(-6, 0.5f), new Vector2(1, 2));
-        BoxCollider2D door = Add<BoxCollider2D>("Door");
-        door.isTrigger = true;
-        door.size = new Vector2(1, 1.5f);
-        door.transform.position = new Vector3(4, 0.25f, 0);
-        door.gameObject.layer = DoorLayer;
-        door.gameObject.AddComponent<Door>();
+        Solid("Ground", GroundLayer, new Vector2(doorX / 2, -1), new Vector2(doorX + 60, 1)).tag = "Ground";
+        Solid("Wall", WallLayer, new Vector2(-16, 0.5f), new Vector2(1, 2));
+        Trigger("Door", new Vector2(doorX, 0.25f), new Vector2(1, 1.5f)).AddComponent<Door>().gameObject.layer = DoorLayer;
         Canvas pauseCanvas = Add<Canvas>("PauseCanvas");
         pauseCanvas.enabled = false;
         Pause pause = Add<Pause>("Pause");
         pause.gameObject.AddComponent<AudioSource>();
         pause.pauseUI = pauseCanvas;
+        Add<FollowPlayer>("PlayerLight").zOffset = -1;
         GameObject spawner = new GameObject("Spawner");
         SceneController sc = Add<SceneController>("SceneController");
         sc.tag = "SceneController";
         sc.spawner = spawner;
         sc.playerPrefab = PlayerPrefab();
         Object.Instantiate(sc.playerPrefab, spawner.transform.position, Quaternion.identity);
+        return camera;
+    }
+
+    /// <summary>
+    /// Level1: the Door at x 4 and a pickup on the way; to the left stamina, spikes, stairs and a
+    /// moving platform.
+    /// </summary>
+    public static void Level1()
+    {
+        Level();
+        Pickup(2, true);
+        Pickup(-1.5f, false);
+        Spikes(-3);
+        Stairs(-5);
+        Platform(-10);
+    }
+
+    /// <summary>
+    /// Level2: to the right a sign, a note, the door puzzle, the key door, then the enemies and the
+    /// boss, and the Door at x 100.
+    /// </summary>
+    public static void Level2()
+    {
+        Camera camera = Level(100);
+        camera.gameObject.AddComponent<CRT>().material = new Material();
+        camera.gameObject.AddComponent<Scanlines>().material = new Material();
+        Sign(3, "1");
+        Note(6, "The key opens the door past the switches.");
+        Hover(9);
+        Puzzle(12);
+        KeyDoor(19);
+        Wheel(23);
+        Turret(30);
+        BipedTurret(40);
+        Walker(50);
+        Thrower(60);
+        Centinel(70);
+        Scientist(80);
+        Boss(90);
+    }
+
+    public static GameObject Stairs(float x)
+    {
+        GameObject stairs = Trigger("Stairs", new Vector2(x, 1), new Vector2(1, 3));
+        stairs.layer = StairsLayer;
+        return stairs;
+    }
+
+    public static MovingPlatformController Platform(float x)
+    {
+        Trigger("StopLeft", new Vector2(x - 3, 0), new Vector2(1, 1)).tag = "PlatfromStop";
+        Trigger("StopRight", new Vector2(x + 3, 0), new Vector2(1, 1)).tag = "PlatfromStop";
+        GameObject platform = Solid("Platform", GroundLayer, new Vector2(x, -0.35f), new Vector2(2, 0.2f));
+        platform.AddComponent<Rigidbody2D>().isKinematic = true;
+        return platform.AddComponent<MovingPlatformController>();
+    }
+
+    public static SpikesController Spikes(float x)
+    {
+        SpikesController spikes = Solid("Spikes", 0, new Vector2(x, -0.4f), new Vector2(1, 0.2f)).AddComponent<SpikesController>();
+        spikes.damage = 10;
+        return spikes;
+    }
+
+    public static RecoverUp Pickup(float x, bool health)
+    {
+        RecoverUp pickup = Trigger(health ? "HealthPickup" : "StaminaPickup", new Vector2(x, 0), new Vector2(0.3f, 0.3f)).AddComponent<RecoverUp>();
+        pickup.healthMode = health;
+        return pickup;
+    }
+
+    /// <summary>
+    /// A sign reading message id from Signs.xml, with its text and dialogue box.
+    /// </summary>
+    public static SignController Sign(float x, string id)
+    {
+        GameObject sign = Trigger("Sign", new Vector2(x, 0.25f), new Vector2(1, 1.5f));
+        XMLcontroller xml = sign.AddComponent<XMLcontroller>();
+        xml.XMLDocument = new TextAsset(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Signs.xml")));
+        xml.MessageID = id;
+        SignController controller = sign.AddComponent<SignController>();
+        controller.guiText = Add<Text>("SignText");
+        controller.guiText.enabled = false;
+        controller.bgDialogue = sign.AddComponent<DialogueBoxBackgroundController>();
+        controller.bgDialogue.bgImage = Add<Image>("DialogueBox");
+        controller.bgDialogue.bgImage.enabled = false;
+        controller.bgDialogue.speed = 0.05f;
+        return controller;
+    }
+
+    /// <summary>
+    /// A note and the text reader that shows it, with a typewriter line beside it.
+    /// </summary>
+    public static NotesController Note(float x, string text)
+    {
+        NotesController note = Trigger("Note", new Vector2(x, 0), new Vector2(0.5f, 0.5f)).AddComponent<NotesController>();
+        note.note = new TextAsset(text);
+        TextReaderController reader = Add<TextReaderController>("TextReader");
+        reader.tag = "TextReader";
+        reader.gameObject.AddComponent<Canvas>().enabled = false;
+        reader.uiText = Add<Text>("NoteText");
+        TypeWritterEffect typewriter = Add<TypeWritterEffect>("TypeWriter");
+        typewriter.input = Add<Text>("TypeWriterInput");
+        typewriter.input.text = "Read the notes.";
+        typewriter.input.enabled = false;
+        typewriter.Output = Add<Text>("TypeWriterOutput");
+        return note;
+    }
+
+    public static InteractiveObjectFXController Hover(float x)
+    {
+        InteractiveObjectFXController fx = Add<InteractiveObjectFXController>("Hover");
+        fx.transform.position = new Vector3(x, 1, 0);
+        fx.gameObject.AddComponent<ParticleSystem>();
+        fx.playerMask = 1 << PlayerLayer;
+        fx.radius = 2;
+        fx.gameObject.AddComponent<FXAndHover>().hoverRange = 0.5f;
+        Add<offsetTexture>("Water").rend = Add<SpriteRenderer>("WaterSprite").material;
+        Add<Gizmo>("Gizmo").distanceCast = 1;
+        EditModeGridSnap crate = Add<EditModeGridSnap>("Crate");
+        crate.transform.position = new Vector3(x + 1.3f, 2.2f, 5);
+        crate.snapValue = 0.5f;
+        return fx;
+    }
+
+    public static DoorPuzzleController Puzzle(float x)
+    {
+        DoorPuzzleController puzzle = Add<DoorPuzzleController>("Puzzle");
+        puzzle.switch1 = new GameObject("Switch1");
+        puzzle.switch1.transform.position = new Vector3(x, 0, 0);
+        puzzle.door1 = Solid("Door1", WallLayer, new Vector2(x + 1.5f, 0), new Vector2(0.5f, 1));
+        puzzle.switch2 = new GameObject("Switch2");
+        puzzle.switch2.transform.position = new Vector3(x + 3, 0, 0);
+        puzzle.door2 = Solid("Door2", WallLayer, new Vector2(x + 4.5f, 0), new Vector2(0.5f, 1));
+        puzzle.playerMask = 1 << PlayerLayer;
+        puzzle.radius = 0.5f;
+        return puzzle;
+    }
+
+    public static KeyDoorController KeyDoor(float x)
+    {
+        Trigger("Key", new Vector2(x, 0), new Vector2(0.3f, 0.3f)).tag = "Key";
+        GameObject door = Solid("KeyDoor", WallLayer, new Vector2(x + 2, 0), new Vector2(0.5f, 1));
+        door.tag = "KeyDoor";
+        return door.AddComponent<KeyDoorController>();
+    }
+
+    public static ExampleWheelController Wheel(float x)
+    {
+        ExampleWheelController wheel = Add<ExampleWheelController>("Wheel");
+        wheel.transform.position = new Vector3(x, 2, 0);
+        wheel.gameObject.AddComponent<Rigidbody>();
+        wheel.acceleration = 50;
+        wheel.motionVectorRenderer = wheel.gameObject.AddComponent<SpriteRenderer>();
+        return wheel;
+    }
+
+    /// <summary>
+    /// A turret facing left; its missile can be ridden, and the player touching its top removes it.
+    /// </summary>
+    public static TurretController Turret(float x)
+    {
+        TurretController turret = Enemy<TurretController>("Turret", x, 0.6f);
+        turret.transform.rotation = new Quaternion(0, 180, 0, 0);
+        turret.playerMask = 1 << PlayerLayer;
+        turret.missile = Missile("Missile", 0);
+        GameObject destroyer = Child(turret.missile, "Destroyer", 0, 0.15f);
+        destroyer.AddComponent<CircleCollider2D>().isTrigger = true;
+        destroyer.GetComponent<CircleCollider2D>().radius = 0.1f;
+        destroyer.AddComponent<BulletDestroyer>();
+        turret.shootPoint = Child(turret.gameObject, "ShootPoint", 0.5f, 0).transform;
+        turret.detectionRadius = 3;
+        turret.shootSpeed = 3;
+        return turret;
+    }
+
+    public static BipedTurretController BipedTurret(float x)
+    {
+        BipedTurretController turret = Enemy<BipedTurretController>("BipedTurret", x, 0.6f);
+        turret.transform.rotation = new Quaternion(0, 180, 0, 0);
+        turret.playerMask = 1 << PlayerLayer;
+        turret.missile = Missile("BipedMissile", 0);
+        turret.missile.AddComponent<BipedTurretMissile>().damage = 10;
+        turret.shootPoint = Child(turret.gameObject, "ShootPoint", 0.5f, 0).transform;
+        turret.ps = turret.gameObject.AddComponent<ParticleSystem>();
+        turret.detectionRadius = 3;
+        turret.coolDown = 1.5f;
+        turret.psStop = 0.5f;
+        return turret;
+    }
+
+    public static EnemyController Walker(float x)
+    {
+        EnemyController walker = Enemy<EnemyController>("Walker", x, 0.5f);
+        walker.playerMask = 1 << PlayerLayer;
+        walker.missile = Missile("Missile", 0);
+        walker.shootPoint = Child(walker.gameObject, "ShootPoint", 0.4f, 0).transform;
+        walker.backDetector = Child(walker.gameObject, "BackDetector", -1.5f, 0).transform;
+        walker.detectionRadius = 3;
+        walker.AproachDistance = 1.5f;
+        // The walker's forward is +x while facing right, and it moves by -speed.
+        walker.speed = -1;
+        walker.shootSpeed = 3;
+        return walker;
+    }
+
+    public static FatassController Thrower(float x)
+    {
+        FatassController thrower = Enemy<FatassController>("Thrower", x, 0.5f);
+        thrower.playerMask = 1 << PlayerLayer;
+        thrower.missile = Missile("Missile", 1);
+        thrower.missile1 = thrower.missile;
+        thrower.missile2 = thrower.missile;
+        thrower.shootPoint = Child(thrower.gameObject, "ShootPoint", 0.4f, 0.3f).transform;
+        thrower.backDetector = Child(thrower.gameObject, "BackDetector", -1.5f, 0).transform;
+        thrower.detectionRadius = 3;
+        thrower.AproachDistance = 1;
+        thrower.speed = -1;
+        // Only closing in fills the timer.
+        thrower.actualTime = 0;
+        return thrower;
+    }
+
+    public static CentinelMovementController Centinel(float x)
+    {
+        CentinelMovementController centinel = Enemy<CentinelMovementController>("Centinel", x, 0.3f);
+        centinel.transform.position = new Vector3(x, 2, 0);
+        centinel.GetComponent<Collider2D>().isTrigger = true;
+        centinel.playerMask = 1 << PlayerLayer;
+        centinel.detectionRadius = 4;
+        centinel.speed = 1;
+        centinel.coolDown = 2;
+        centinel.shootPoint = Child(centinel.gameObject, "ShootPoint", 0, -0.4f).transform;
+        GameObject bomb = Host.Prefab("Bomb");
+        bomb.AddComponent<Rigidbody2D>();
+        bomb.AddComponent<CircleCollider2D>().radius = 0.1f;
+        bomb.AddComponent<AudioSource>();
+        CentinelBombController controller = bomb.AddComponent<CentinelBombController>();
+        controller.ps = bomb.AddComponent<ParticleSystem>();
+        controller.damage = 20;
+        controller.detonationTime = 0;
+        controller.playerMask = 1 << PlayerLayer;
+        centinel.missile = bomb;
+        return centinel;
+    }
+
+    public static ScientistController Scientist(float x)
+    {
+        ScientistController scientist = Enemy<ScientistController>("Scientist", x, 0.5f);
+        scientist.GetComponent<Collider2D>().isTrigger = true;
+        scientist.gameObject.AddComponent<LineRenderer>().enabled = false;
+        scientist.playerMask = 1 << PlayerLayer;
+        scientist.frontDetector = Child(scientist.gameObject, "FrontDetector", 3, 0);
+        scientist.backDetector = Child(scientist.gameObject, "BackDetector", -1, 0);
+        scientist.shootPoint = Child(scientist.gameObject, "ShootPoint", 0.3f, 0);
+        scientist.shootEnd = Child(scientist.gameObject, "ShootEnd", 3, 0);
+        return scientist;
+    }
+
+    /// <summary>
+    /// The boss with its health bar, animator, sounds, and a hand that bullets can hit.
+    /// </summary>
+    public static KikstarterBossBehaviour Boss(float x)
+    {
+        GameObject body = Trigger("Boss", new Vector2(x, 0.5f), new Vector2(1.5f, 2));
+        body.tag = "Boss";
+        body.AddComponent<Animator>();
+        body.AddComponent<AudioSource>();
+        KikstarterBossBehaviour boss = body.AddComponent<KikstarterBossBehaviour>();
+        boss.healthGUI = Add<Slider>("BossHealth");
+        boss.drag = new AudioClip();
+        boss.punch = new AudioClip();
+        boss.speed = 0.02f;
+        boss.attackWaitingTime = 3;
+        boss.playerLayer = 1 << PlayerLayer;
+        boss.leftHand = Child(body, "LeftHand", -1, 0);
+        boss.leftHand.AddComponent<CircleCollider2D>().isTrigger = true;
+        boss.leftHand.tag = "Boss";
+        return boss;
+    }
+
+    // An enemy with a solid box, tagged Enemy, that shakes the camera and drops health when shot down.
+    static T Enemy<T>(string name, float x, float size) where T : Component
+    {
+        GameObject enemy = Solid(name, 0, new Vector2(x, 0), new Vector2(size, size));
+        enemy.tag = "Enemy";
+        EnemyHealthController health = enemy.AddComponent<EnemyHealthController>();
+        health.drops = new[] { Host.Prefab("Drop") };
+        health.drops[0].AddComponent<CircleCollider2D>().isTrigger = true;
+        health.drops[0].AddComponent<RecoverUp>();
+        health.probabilityPercentage = 50;
+        return enemy.AddComponent<T>();
+    }
+
+    // An enemy missile that flies straight, or falls with gravity 1; EnemyMissile unless another
+    // script is added.
+    static GameObject Missile(string name, float gravity)
+    {
+        GameObject missile = Host.Prefab(name);
+        missile.layer = BulletLayer;
+        missile.AddComponent<Rigidbody2D>().gravityScale = gravity;
+        missile.AddComponent<CircleCollider2D>().radius = 0.1f;
+        if (name == "Missile") missile.AddComponent<EnemyMissile>().damage = 10;
+        return missile;
     }
 
     /// <summary>
@@ -174,6 +476,7 @@ public static class SceneBuilder
         WeaponController gun = player.AddComponent<WeaponController>();
         gun.shootPoint = Child(player, "ShootPoint", 0.4f, 0).transform;
         gun.bullet = BulletPrefab();
+        gun.shootSpeed = 5;
         player.AddComponent<InventoryController>();
         return player;
     }
@@ -228,6 +531,13 @@ public static class SceneBuilder
         label.text = text;
         label.transform.position = new Vector3(x, y, 0);
         return label.gameObject;
+    }
+
+    public static GameObject Trigger(string name, Vector2 position, Vector2 size)
+    {
+        GameObject trigger = Solid(name, 0, position, size);
+        trigger.GetComponent<BoxCollider2D>().isTrigger = true;
+        return trigger;
     }
 
     static GameObject Child(GameObject parent, string name, float x, float y)

@@ -110,7 +110,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (a.gameObject == b.gameObject || (Body(a) == null && Body(b) == null)) continue;
+                    if (a.gameObject == b.gameObject || Body(a) == Body(b)) continue;
                     if (Contact(a, b, out _)) now.Add((a, b));
                 }
             }
@@ -126,7 +126,8 @@ namespace UnityEngine
             }
         }
 
-        static Rigidbody2D Body(Collider2D c) => c.gameObject.GetComponent<Rigidbody2D>();
+        // A collider belongs to the body on its object or on the nearest parent that has one.
+        static Rigidbody2D Body(Collider2D c) => c.gameObject.GetComponentInParent<Rigidbody2D>();
 
         static bool Dynamic(Collider2D c) => Body(c) is Rigidbody2D body && !body.isKinematic;
 
