@@ -299,7 +299,7 @@ namespace UnityEngine
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     // Scripts' public fields and the engine's own state; NonSerialized stays behind.
-                    if (field.IsNotSerialized || !(field.IsPublic || type.Assembly == typeof(Object).Assembly)) continue;
+                    if (field.IsDefined(typeof(NonSerializedAttribute)) || !(field.IsPublic || type.Assembly == typeof(Object).Assembly)) continue;
                     object value = field.GetValue(source);
                     if (value is Array array)
                     {
