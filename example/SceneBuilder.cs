@@ -246,7 +246,9 @@ public static class SceneBuilder
         fx.gameObject.AddComponent<ParticleSystem>();
         fx.playerMask = 1 << PlayerLayer;
         fx.radius = 2;
-        fx.gameObject.AddComponent<FXAndHover>().hoverRange = 0.5f;
+        FXAndHover hover = fx.gameObject.AddComponent<FXAndHover>();
+        hover.hoverRange = 0.5f;
+        hover.speed = 0.5f;
         Add<offsetTexture>("Water").rend = Add<SpriteRenderer>("WaterSprite").material;
         Add<Gizmo>("Gizmo").distanceCast = 1;
         EditModeGridSnap crate = Add<EditModeGridSnap>("Crate");

@@ -81,7 +81,9 @@ namespace UnityEngine
 
         public static void RunMenuItem(string path)
         {
-            MethodInfo item = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+            MethodInfo item = AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(Host).Assembly.GetName().Name))
+                .SelectMany(a => a.GetTypes())
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 .First(m => m.GetCustomAttribute<MenuItem>()?.menuItem == path);
             item.Invoke(null, null);
@@ -106,6 +108,7 @@ namespace UnityEngine
             Input.axes.Clear();
             Time.timeScale = 1f;
             Time.time = 0f;
+            Time.realtimeSinceStartup = 0f;
             Screen.SetResolution(1920, 1080, true);
             Cursor.visible = true;
             Quitting = false;

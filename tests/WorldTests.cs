@@ -1,0 +1,198 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class WorldTests : Play
+{
+    public WorldTests()
+    {
+        Level("Level2");
+    }
+
+    static void PlacePlayer(float x)
+    {
+        Player.transform.position = new Vector3(x, 0, 0);
+        Host.Frame();
+    }
+
+    [Fact]
+    public void QOnASwitchTogglesItsDoorAndSwitchTwoWorksOnlyWhileDoorOneIsClosed()
+    {
+        DoorPuzzleController puzzle = Find<DoorPuzzleController>("Puzzle");
+        PlacePlayer(12);
+        Tap(KeyCode.Q);
+        Host.Frame(120);
+        Assert.Equal(-1f, puzzle.door1.transform.position.y, 1);
+        PlacePlayer(15);
+        Tap(KeyCode.Q);
+        Assert.False(puzzle.door2Opened);
+        PlacePlayer(12);
+        Tap(KeyCode.Q);
+        Host.Frame(120);
+        Assert.Equal(0f, puzzle.door1.transform.position.y, 1);
+        PlacePlayer(15);
+        Tap(KeyCode.Q);
+        Host.Frame(120);
+        Assert.Equal(-1f, puzzle.door2.transform.position.y, 1);
+    }
+
+    [Fact]
+    public void AKeyIsPickedUpAndSpentOnTheKeyDoorWhichOpens()
+    {
+        KeyDoorController door = Find<KeyDoorController>("KeyDoor");
+        InventoryController inventory = Player.GetComponent<InventoryController>();
+        PlacePlayer(20);
+        Hold(30, KeyCode.D);
+        Assert.False(door.opened);
+        PlacePlayer(18.5f);
+        Hold(10, KeyCode.D);
+        Assert.True(inventory.haveKey);
+        Assert.Null(GameObject.Find("Key"));
+        Hold(60, KeyCode.D);
+        Assert.False(inventory.haveKey);
+        Assert.True(door.opened);
+        Host.Frame(120);
+        Assert.Equal(-1f, door.transform.position.y, 1);
+    }
+
+    [Fact]
+    public void ASignShowsItsMessageInAGrowingBoxAndHidesItWhenLeft()
+    {
+        SignController sign = Find<SignController>("Sign");
+        Hold(75, KeyCode.D);
+        Assert.Equal("Hold Keypad4 to slow time down. R rewinds it, E opens a portal.", sign.guiText.text);
+        Assert.True(sign.guiText.enabled);
+        Host.Frame(25);
+        Assert.True(sign.bgDialogue.deployed);
+        Assert.True(sign.bgDialogue.bgImage.transform.localScale.x >= 1f);
+        PlacePlayer(0);
+        Host.Frame(25);
+        Assert.False(sign.bgDialogue.deployed);
+        Assert.False(sign.guiText.enabled);
+        Assert.False(sign.bgDialogue.bgImage.enabled);
+    }
+
+    [Fact]
+    public void AMessageIdThatIsNotThereKeepsTheText()
+    {
+        XMLcontroller xml = SceneBuilder.Sign(-8, "9").GetComponent<XMLcontroller>();
+        xml.Text = "unchanged";
+        Host.Frame();
+        Assert.Equal("unchanged", xml.Text);
+    }
+
+    [Fact]
+    public void QInANoteOpensItAndStopsTimeAndQAgainClosesIt()
+    {
+        Canvas reader = Find<Canvas>("TextReader");
+        PlacePlayer(4);
+        Tap(KeyCode.Q);
+        Assert.False(reader.enabled);
+        PlacePlayer(6);
+        Tap(KeyCode.Q);
+        Host.Frame();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(reader.enabled);
+        Assert.Equal("The key opens the door past the switches.", Find<Text>("NoteText").text);
+        Tap(KeyCode.Q);
+        Host.Frame();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(reader.enabled);
+    }
+
+    [Fact]
+    public void TheTypewriterTypesTheWholeInputOneCharacterAFrame()
+    {
+        Text output = Find<Text>("TypeWriterOutput");
+        int frames = 0;
+        for (; frames < 700 && output.text == ""; frames++) Host.Frame();
+        Assert.InRange(frames, 595, 605);
+        Assert.Equal("R", output.text);
+        Host.Frame();
+        Assert.Equal("Re", output.text);
+        Host.Frame(20);
+        Assert.Equal("Read the notes.", output.text);
+    }
+
+    [Fact]
+    public void TheHoverBobsAndItsParticlesEmitOnlyWithThePlayerNear()
+    {
+        FXAndHover hover = Find<FXAndHover>("Hover");
+        ParticleSystem particles = hover.GetComponent<ParticleSystem>();
+        Host.Frame(70);
+        Assert.Equal(-1, hover.direction);
+        Assert.InRange(hover.transform.position.y, 1.4f, 1.51f);
+        Assert.False(particles.emission.enabled);
+        PlacePlayer(9);
+        Assert.True(particles.emission.enabled);
+        Host.Frame(70);
+        Assert.Equal(1, hover.direction);
+        PlacePlayer(0);
+        Assert.False(particles.emission.enabled);
+    }
+
+    [Fact]
+    public void TheWaterTexturesScrollWithTime()
+    {
+        Host.Frame(120);
+        Material water = Find<offsetTexture>("Water").rend;
+        Assert.Equal(1f, water.GetTextureOffset("_MainTex").y, 1);
+        Assert.Equal(water.GetTextureOffset("_MainTex"), water.GetTextureOffset("_MaskTex"));
+    }
+
+    [Fact]
+    public void EveryFrameGoesThroughTheCamerasFilters()
+    {
+        Host.Frame();
+        Assert.Equal(new[] { typeof(VHS), typeof(CRT), typeof(Scanlines) }, Array.ConvertAll(Camera.main.GetComponents<MonoBehaviour>(), b => b.GetType())[1..]);
+        Assert.Equal(Camera.main.GetComponent<VHS>().material, Host.Rendered[1].material);
+        Assert.Equal(Camera.main.GetComponent<CRT>().material, Host.Rendered[2].material);
+        Assert.Equal(Camera.main.GetComponent<Scanlines>().material, Host.Rendered[3].material);
+        Assert.NotNull(Host.Rendered[3].source);
+    }
+
+    [Fact]
+    public void ArrowsSpinTheWheelAndTheMotionAmountIsClamped()
+    {
+        ExampleWheelController wheel = Find<ExampleWheelController>("Wheel");
+        int motion = Shader.PropertyToID("_MotionAmount");
+        Hold(10, KeyCode.UpArrow);
+        Assert.Equal(50 * 10 / 60f / 100, wheel.motionVectorRenderer.material.GetFloat(motion), 3);
+        Hold(300, KeyCode.DownArrow);
+        Assert.Equal(100f, wheel.GetComponent<Rigidbody>().angularVelocity.x, 3);
+        Host.Frame();
+        Assert.Equal(-0.25f, wheel.motionVectorRenderer.material.GetFloat(motion));
+    }
+
+    [Fact]
+    public void EditorToolsSnapDrawGizmosAndOpenTheXmlEditor()
+    {
+        Assert.Equal(new Vector3(10.5f, 2, 0), GameObject.Find("Crate").transform.position);
+        Host.DrawGizmos();
+        Assert.Contains(Host.Gizmos, g => g.radius == 1 && g.color.Equals(Color.yellow));
+        Assert.Contains(Host.Gizmos, g => g.center.Equals(new Vector3(30, 0, 0)) && g.radius == 3);
+        Host.RunMenuItem("Zero Knowledge Tools / XML Editor");
+        Host.RunMenuItem("Zero Knowledge Tools / XML Editor");
+        Assert.Single(Host.Windows);
+        Assert.IsType<XMLEditor>(Host.Shown);
+        string script = Path.Combine(data, "editor.sh");
+        File.WriteAllText(script, "#!/bin/sh\ntouch " + Path.Combine(data, "started") + "\n");
+        File.SetUnixFileMode(script, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        Host.PickedFile = script;
+        Host.Click("Executable file");
+        Host.Click("Open");
+        for (int i = 0; i < 50 && !File.Exists(Path.Combine(data, "started")); i++) Thread.Sleep(100);
+        Assert.True(File.Exists(Path.Combine(data, "started")));
+        TextWriter console = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        Host.PickedFile = Path.Combine(data, "missing");
+        Host.Click("Executable file");
+        Host.Click("Open");
+        Console.SetOut(console);
+        Assert.Contains("missing", printed.ToString());
+    }
+}
