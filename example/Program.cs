@@ -54,7 +54,8 @@ public static class Program
         {
             if (o.GetComponent<InterStageSelection>() is InterStageSelection menu) now["menu entry"] = menu.selection.ToString();
             if (o.GetComponent<Options>() is Options options) now["options entry"] = options.selection.ToString();
-            if (o.CompareTag("Player") && o.GetComponent<HealthController>() is HealthController health)
+            // The player shows once his Start has found the bars.
+            if (o.CompareTag("Player") && o.GetComponent<HealthController>() is HealthController health && health.HealthUI != null)
             {
                 now["player at"] = $"({Round(o.transform.position.x)}, {Round(o.transform.position.y)})";
                 now["health"] = health.health.ToString("0");

@@ -70,8 +70,8 @@ public class ConsoleController : MonoBehaviour
                 break;
 
             case "Delete saves":
-                // The save lives at persistentDataPath/ThePit.sav, where GameController writes it. When it is missing, no scene
-                // is reloaded.
+                // The save lives at persistentDataPath/ThePit.sav, where GameController writes it.
+                // When it is missing, no scene is reloaded.
                 if (File.Exists(Application.persistentDataPath + "/ThePit.sav"))
                 {
                     Text.text += "\n Deleting saved data";
