@@ -22,8 +22,9 @@ namespace UnityEngine
         internal static IEnumerable<Collider2D> Colliders(int mask) =>
             objects.SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled && (mask & (1 << c.gameObject.layer)) != 0).ToList();
 
-        // Calls a message by name, public or private, and logs what it throws, as Unity does.
-        internal static void Send(Component target, string message, params object[] args)
+        // Calls a message by name, public or private, and logs what it throws, as Unity does; false
+        // when the component has no such message.
+        internal static bool Send(Component target, string message, params object[] args)
         {
             Type type = target.GetType();
             if (!methods.TryGetValue((type, message), out MethodInfo method))
@@ -31,7 +32,7 @@ namespace UnityEngine
                 method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 methods[(type, message)] = method;
             }
-            if (method == null) return;
+            if (method == null) return false;
             try
             {
                 method.Invoke(target, method.GetParameters().Length == 0 ? null : args);
@@ -41,6 +42,7 @@ namespace UnityEngine
                 Host.Errors.Add(e.InnerException);
                 Console.Error.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
             }
+            return true;
         }
 
         internal static void Awake(Component component)
@@ -70,8 +72,7 @@ namespace UnityEngine
                 foreach (MonoBehaviour b in main.GetComponents<MonoBehaviour>())
                 {
                     RenderTexture destination = new RenderTexture();
-                    Send(b, "OnRenderImage", new RenderTexture(), destination);
-                    Host.Rendered.Add(destination);
+                    if (Send(b, "OnRenderImage", new RenderTexture(), destination)) Host.Rendered.Add(destination);
                 }
             }
             Time.time += Time.deltaTime;
@@ -245,7 +246,7 @@ namespace UnityEngine
                 while (root.parent != null) root = root.parent;
                 if (!root.gameObject.kept && !o.destroyed) Remove(root.gameObject);
             }
-            doomed.RemoveAll(d => !(d.target is Object o) || !o);
+            doomed.RemoveAll(d => !d.target);
             touching.Clear();
         }
 

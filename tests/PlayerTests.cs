@@ -112,6 +112,12 @@ public class PlayerTests : Play
         Assert.True(Get<Rigidbody2D>().isKinematic);
         Host.Frame(15);
         Assert.InRange(Player.transform.position.x, 0.2f, 0.8f);
+        Host.Hold(new KeyCode[0]);
+        Host.Frame();
+        Assert.False(Get<SpaceTimeController>().isRewinding);
+        Assert.False(Find<Renderer>("InvertColorMask").enabled);
+        Assert.False(sounds[1].isPlaying);
+        Host.Hold(new[] { KeyCode.R });
         Host.Frame(40);
         Assert.Equal(0f, Player.transform.position.x, 2);
         Assert.False(Get<SpaceTimeController>().isRewinding);
@@ -159,7 +165,9 @@ public class PlayerTests : Play
     public void SpikesHurtAndShakeAndPickupsRefill()
     {
         CameraController camera = Camera.main.GetComponent<CameraController>();
+        Get<TimeController>().Stamina = 0;
         Hold(120, KeyCode.A);
+        Assert.InRange(Get<TimeController>().Stamina, 2f, 2.1f);
         Assert.Equal(90f, Get<HealthController>().health);
         Assert.Equal(90f, Find<Slider>("HealthBar").value);
         Assert.True(camera.isShakcing);

@@ -147,11 +147,11 @@ public class WorldTests : Play
     public void EveryFrameGoesThroughTheCamerasFilters()
     {
         Host.Frame();
-        Assert.Equal(new[] { typeof(VHS), typeof(CRT), typeof(Scanlines) }, Array.ConvertAll(Camera.main.GetComponents<MonoBehaviour>(), b => b.GetType())[1..]);
-        Assert.Equal(Camera.main.GetComponent<VHS>().material, Host.Rendered[1].material);
-        Assert.Equal(Camera.main.GetComponent<CRT>().material, Host.Rendered[2].material);
-        Assert.Equal(Camera.main.GetComponent<Scanlines>().material, Host.Rendered[3].material);
-        Assert.NotNull(Host.Rendered[3].source);
+        Assert.Equal(3, Host.Rendered.Count);
+        Assert.Equal(Camera.main.GetComponent<VHS>().material, Host.Rendered[0].material);
+        Assert.Equal(Camera.main.GetComponent<CRT>().material, Host.Rendered[1].material);
+        Assert.Equal(Camera.main.GetComponent<Scanlines>().material, Host.Rendered[2].material);
+        Assert.NotNull(Host.Rendered[2].source);
     }
 
     [Fact]
