@@ -26,7 +26,7 @@ public static class Program
         while (!Host.Quitting && (line = Console.ReadLine()) != null)
         {
             List<string> words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
-            int count = 1;
+            int count;
             if (words.Count > 0 && int.TryParse(words[0], out count)) words.RemoveAt(0);
             else count = 1;
             List<KeyCode> keys = new List<KeyCode>();

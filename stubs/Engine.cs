@@ -17,9 +17,9 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         internal static IEnumerable<MonoBehaviour> Behaviours() =>
-            objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
-        internal static IEnumerable<Collider2D> Colliders(int mask) =>
+        internal static List<Collider2D> Colliders(int mask) =>
             objects.SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled && (mask & (1 << c.gameObject.layer)) != 0).ToList();
 
         // Calls a message by name, public or private, and logs what it throws, as Unity does; false
@@ -104,7 +104,7 @@ namespace UnityEngine
                 if (!body.isKinematic) body.velocity = body.velocity + Physics2D.gravity * body.gravityScale * dt;
                 body.transform.position = body.transform.position + (Vector3)(body.velocity * dt);
             }
-            List<Collider2D> colliders = Colliders(~0).ToList();
+            List<Collider2D> colliders = Colliders(~0);
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
