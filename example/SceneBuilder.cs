@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class SceneBuilder
 {
-    public static readonly string[] BuildList = { "SplashScreen", "MainMenu", "Bootstrap", "InterStage", "Level1", "Level2", "OptionsMenu", "Credits" };
+    public static readonly string[] BuildList = { "SplashScreen", "MainMenu", "Bootstrap", "InterStage", "Level1", "Level2", "Credits", "OptionsMenu" };
 
     public const int PlayerLayer = 8;
     public const int GroundLayer = 9;
@@ -28,6 +28,12 @@ public static class SceneBuilder
     public static void Install()
     {
         Host.SetBuildList(BuildList);
+        // The project's script execution order: the player's scripts, then Pause, then the rewind, the
+        // Door and the notes, which switch the player's controls and time after Pause switched them on.
+        Host.ExecutionOrder[typeof(Pause)] = 1;
+        Host.ExecutionOrder[typeof(SpaceTimeController)] = 2;
+        Host.ExecutionOrder[typeof(Door)] = 3;
+        Host.ExecutionOrder[typeof(NotesController)] = 3;
         if (!installed)
         {
             SceneManager.sceneLoaded += (scene, mode) => Build(scene.name);
@@ -53,7 +59,9 @@ public static class SceneBuilder
                 Add<MainMenuController>("MainMenu").gameObject.AddComponent<CursorController>();
                 Canvas menuCanvas = Add<Canvas>("MenuCanvas");
                 menuCanvas.enabled = false;
-                Add<MenuCanvasEnabler>("MenuButton").Canvas = menuCanvas.gameObject;
+                MenuCanvasEnabler button = Add<MenuCanvasEnabler>("MenuButton");
+                button.Canvas = menuCanvas.gameObject;
+                Host.Wire(button.gameObject, button, "EnableCanvas");
                 break;
             case "Bootstrap":
                 Camera();
@@ -257,14 +265,16 @@ public static class SceneBuilder
         return fx;
     }
 
+    // Both switches before door 1: switch 2 opens door 2 while door 1 is closed, then switch 1 opens
+    // door 1.
     public static DoorPuzzleController Puzzle(float x)
     {
         DoorPuzzleController puzzle = Add<DoorPuzzleController>("Puzzle");
-        puzzle.switch1 = new GameObject("Switch1");
-        puzzle.switch1.transform.position = new Vector3(x, 0, 0);
-        puzzle.door1 = Solid("Door1", WallLayer, new Vector2(x + 1.5f, 0), new Vector2(0.5f, 1));
         puzzle.switch2 = new GameObject("Switch2");
-        puzzle.switch2.transform.position = new Vector3(x + 3, 0, 0);
+        puzzle.switch2.transform.position = new Vector3(x, 0, 0);
+        puzzle.switch1 = new GameObject("Switch1");
+        puzzle.switch1.transform.position = new Vector3(x + 1.5f, 0, 0);
+        puzzle.door1 = Solid("Door1", WallLayer, new Vector2(x + 3, 0), new Vector2(0.5f, 1));
         puzzle.door2 = Solid("Door2", WallLayer, new Vector2(x + 4.5f, 0), new Vector2(0.5f, 1));
         puzzle.playerMask = 1 << PlayerLayer;
         puzzle.radius = 0.5f;
@@ -398,7 +408,10 @@ public static class SceneBuilder
     {
         GameObject body = Trigger("Boss", new Vector2(x, 0.5f), new Vector2(1.5f, 2));
         body.tag = "Boss";
-        body.AddComponent<Animator>();
+        Animator animator = body.AddComponent<Animator>();
+        // The attack clips: the drag sound, the punch sound back, and the attack's end.
+        Host.Clip(animator, "attackID", 1, (0.2f, "ChangeSfxClip"), (0.6f, "ResetfxClip"), (1f, "ResetAttackID"));
+        Host.Clip(animator, "attackID", 2, (0.2f, "ChangeSfxClip"), (1.5f, "ResetfxClip"), (2f, "ResetAttackID"));
         body.AddComponent<AudioSource>();
         KikstarterBossBehaviour boss = body.AddComponent<KikstarterBossBehaviour>();
         boss.healthGUI = Add<Slider>("BossHealth");
@@ -508,9 +521,10 @@ public static class SceneBuilder
     public static ConsoleController DebugConsole()
     {
         ConsoleController console = Add<ConsoleController>("Console");
-        console.gameObject.AddComponent<Canvas>();
+        console.gameObject.AddComponent<Canvas>().enabled = false;
         console.CommandText = Add<InputField>("CommandText");
         console.CommandText.transform.parent = console.transform;
+        Host.Wire(console.CommandText.gameObject, console, "Command");
         console.Text = Add<Text>("ConsoleText");
         console.Text.transform.parent = console.transform;
         return console;

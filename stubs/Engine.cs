@@ -16,8 +16,10 @@ namespace UnityEngine
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
+        // In the order the host sets by script type (Host.ExecutionOrder), then in order of creation.
         internal static IEnumerable<MonoBehaviour> Behaviours() =>
-            objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            objects.SelectMany(o => o.components.OfType<MonoBehaviour>())
+                .OrderBy(b => Host.ExecutionOrder.TryGetValue(b.GetType(), out int order) ? order : 0).ToList();
 
         internal static List<Collider2D> Colliders(int mask) =>
             objects.SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled && (mask & (1 << c.gameObject.layer)) != 0).ToList();
@@ -64,6 +66,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) if (b.alive && b.enabled) Send(b, "FixedUpdate");
             PhysicsStep(Time.deltaTime);
             foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) if (b.alive && b.enabled) Send(b, "Update");
+            foreach (Animator a in objects.SelectMany(o => o.components.OfType<Animator>()).ToList()) if (a.alive && a.enabled) Animate(a);
             foreach (MonoBehaviour b in Behaviours()) Resume(b);
             Host.Rendered.Clear();
             Camera main = Camera.main;
@@ -85,6 +88,17 @@ namespace UnityEngine
             SceneManager.Switch();
             Input.down.Clear();
             Input.up.Clear();
+        }
+
+        // Plays the animator's clip on: sends each event whose time has passed to the object's scripts.
+        static void Animate(Animator animator)
+        {
+            animator.played += Time.deltaTime;
+            while (animator.playing != null && animator.sent < animator.playing.Length && animator.playing[animator.sent].time <= animator.played)
+            {
+                string method = animator.playing[animator.sent++].method;
+                foreach (MonoBehaviour m in animator.GetComponents<MonoBehaviour>()) Send(m, method);
+            }
         }
 
         static void Resume(MonoBehaviour b)

@@ -1,6 +1,6 @@
 // The host part of the engine stand-in: what the example and the tests use to do the engine's part
-// (run frames, press keys, set the build list and the data folder, make prefabs, use the editor, and
-// reset the whole world between tests).
+// (run frames, press keys, set the build list, the data folder and the scripts' order, make prefabs,
+// give clips and UI events, use the editor, and reset the whole world between tests).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,6 +8,7 @@ using System.Reflection;
 using UnityEditor;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -23,6 +24,9 @@ namespace UnityEngine
         public static EditorWindow Shown;
         public static string PickedFile;
         internal static string Clicked;
+        // The script execution order by type, as the project's settings give it; 0 for the others.
+        public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
+        static readonly Dictionary<GameObject, (Component target, string method)> wired = new Dictionary<GameObject, (Component, string)>();
 
         public static IEnumerable<GameObject> Objects => Engine.objects.ToList();
 
@@ -73,20 +77,46 @@ namespace UnityEngine
             return prefab;
         }
 
+        // Gives the animator a clip for one value of an integer parameter: it starts when the parameter
+        // is set to that value, and sends each event's method to the object's scripts once its time in
+        // seconds has passed, as an animation event does.
+        public static void Clip(Animator animator, string parameter, int value, params (float time, string method)[] events) =>
+            animator.clips[(parameter, value)] = events;
+
+        // Wires a UI element's click, or an input field's submit, to a script's method, as a scene does.
+        public static void Wire(GameObject element, Component target, string method) => wired[element] = (target, method);
+
+        // Clicks a UI element; false when the scene wires no click there.
+        public static bool Click(GameObject element)
+        {
+            if (!element || !wired.TryGetValue(element, out var call)) return false;
+            Engine.Send(call.target, call.method);
+            return true;
+        }
+
+        // Types the text into the input field and submits it.
+        public static bool Submit(InputField field, string text)
+        {
+            field.text = text;
+            return Click(field.gameObject);
+        }
+
         public static void DrawGizmos()
         {
             Gizmos.Clear();
             foreach (MonoBehaviour b in Engine.Behaviours()) Engine.Send(b, "OnDrawGizmos");
         }
 
-        public static void RunMenuItem(string path)
+        // Runs the [MenuItem] method of that path; false when there is none.
+        public static bool RunMenuItem(string path)
         {
             MethodInfo item = AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(Host).Assembly.GetName().Name))
                 .SelectMany(a => a.GetTypes())
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                .First(m => m.GetCustomAttribute<MenuItem>()?.menuItem == path);
-            item.Invoke(null, null);
+                .FirstOrDefault(m => m.GetCustomAttribute<MenuItem>()?.menuItem == path);
+            item?.Invoke(null, null);
+            return item != null;
         }
 
         // Draws the shown window's GUI once with the label clicked.
@@ -118,6 +148,8 @@ namespace UnityEngine
             Shown = null;
             PickedFile = null;
             ActiveSnapshot = null;
+            ExecutionOrder.Clear();
+            wired.Clear();
         }
     }
 }

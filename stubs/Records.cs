@@ -130,8 +130,24 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+        // The clips the host gives (Host.Clip), the one playing, how long it has played and how many
+        // of its events are sent.
+        internal readonly Dictionary<(string, int), (float time, string method)[]> clips = new Dictionary<(string, int), (float, string)[]>();
+        internal (float time, string method)[] playing;
+        internal float played;
+        internal int sent;
 
-        public void SetInteger(string name, int value) => integers[name] = value;
+        public void SetInteger(string name, int value)
+        {
+            if (GetInteger(name) != value && clips.TryGetValue((name, value), out var clip))
+            {
+                playing = clip;
+                played = 0f;
+                sent = 0;
+            }
+            integers[name] = value;
+        }
+
         public int GetInteger(string name) => integers.TryGetValue(name, out int value) ? value : 0;
     }
 

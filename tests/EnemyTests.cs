@@ -189,7 +189,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void TheBossChasesAttacksOnTimeAndHurtsOnContactOnlyWhileAttacking()
+    public void TheBossChasesAttacksAgainAndAgainAndHurtsOnContactOnlyWhileAttacking()
     {
         KikstarterBossBehaviour boss = Find<KikstarterBossBehaviour>("Boss");
         PlacePlayer(87);
@@ -199,21 +199,23 @@ public class EnemyTests : Play
         Host.Frame();
         Assert.Equal(100f, Health);
         PlacePlayer(85);
-        Host.Frame(160);
-        Assert.True(boss.isAttacking);
+        while (!boss.isAttacking) Host.Frame();
         Assert.Equal(1, boss.GetComponent<Animator>().GetInteger("attackID"));
         Assert.Same(boss.punch, boss.GetComponent<AudioSource>().clip);
         PlacePlayer(boss.transform.position.x - 0.9f);
         Host.Frame();
         Assert.Equal(80f, Health);
-        boss.ChangeSfxClip();
+        // The attack clip's events change the sound and end the attack; the next one waits again.
+        Host.Frame(18);
         Assert.Same(boss.drag, boss.GetComponent<AudioSource>().clip);
-        boss.ResetfxClip();
+        Host.Frame(25);
         Assert.Same(boss.punch, boss.GetComponent<AudioSource>().clip);
-        boss.ResetAttackID();
+        Host.Frame(25);
         Assert.False(boss.isAttacking);
         Assert.Equal(0, boss.GetComponent<Animator>().GetInteger("attackID"));
-        Assert.Equal(0f, boss.passedSeconds);
+        int frames = 0;
+        for (; frames < 300 && !boss.isAttacking; frames++) Host.Frame();
+        Assert.InRange(frames, 160, 185);
     }
 
     [Theory]

@@ -136,26 +136,22 @@ public class MenuTests : Play
         Assert.True(console.GetComponent<Canvas>().enabled);
         Assert.True(Cursor.visible);
         Assert.Equal(new Vector3(-1, -1, 90), console.transform.position);
-        console.CommandText.text = "Delete saves";
-        console.Command();
+        Host.Submit(console.CommandText, "Delete saves");
         Assert.EndsWith("Can't find any data file", console.Text.text);
         Gc.Save();
-        console.Command();
+        Host.Submit(console.CommandText, "Delete saves");
         Assert.False(File.Exists(SavePath));
         Host.Frame();
         Assert.Equal("InterStage", Scene);
-        console.CommandText.text = "Reload";
         Host.Load("Credits");
-        console.Command();
+        Host.Submit(console.CommandText, "Reload");
         Host.Frame();
         Assert.Equal("InterStage", Scene);
-        console.CommandText.text = "";
-        console.Command();
+        Host.Submit(console.CommandText, "");
         Assert.EndsWith("Can't understand ", console.Text.text);
         Tap(KeyCode.Delete);
         Assert.False(console.GetComponent<Canvas>().enabled);
-        console.CommandText.text = "Quit";
-        console.Command();
+        Host.Submit(console.CommandText, "Quit");
         Assert.True(Host.Quitting);
     }
 
@@ -163,7 +159,7 @@ public class MenuTests : Play
     public void MenuButtonShowsTheCanvas()
     {
         Host.Load("MainMenu");
-        Find<MenuCanvasEnabler>("MenuButton").EnableCanvas();
+        Assert.True(Host.Click(GameObject.Find("MenuButton")));
         Assert.True(Find<Canvas>("MenuCanvas").enabled);
     }
 }

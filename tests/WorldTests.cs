@@ -22,21 +22,25 @@ public class WorldTests : Play
     public void QOnASwitchTogglesItsDoorAndSwitchTwoWorksOnlyWhileDoorOneIsClosed()
     {
         DoorPuzzleController puzzle = Find<DoorPuzzleController>("Puzzle");
-        PlacePlayer(12);
+        PlacePlayer(13.5f);
         Tap(KeyCode.Q);
         Host.Frame(120);
         Assert.Equal(-1f, puzzle.door1.transform.position.y, 1);
-        PlacePlayer(15);
+        PlacePlayer(12);
         Tap(KeyCode.Q);
         Assert.False(puzzle.door2Opened);
-        PlacePlayer(12);
+        PlacePlayer(13.5f);
         Tap(KeyCode.Q);
         Host.Frame(120);
         Assert.Equal(0f, puzzle.door1.transform.position.y, 1);
-        PlacePlayer(15);
+        // Solved as a player walks it: switch 2, switch 1, then through both doors.
+        PlacePlayer(12);
         Tap(KeyCode.Q);
-        Host.Frame(120);
+        Hold(45, KeyCode.D);
+        Tap(KeyCode.Q);
+        Hold(200, KeyCode.D);
         Assert.Equal(-1f, puzzle.door2.transform.position.y, 1);
+        Assert.True(Player.transform.position.x > 17);
     }
 
     [Fact]
@@ -85,15 +89,17 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void QInANoteOpensItAndStopsTimeAndQAgainClosesIt()
+    public void QInANoteOpensItHoldingThePlayerAndStoppingTimeAndQAgainClosesIt()
     {
         Canvas reader = Find<Canvas>("TextReader");
         PlacePlayer(4);
         Tap(KeyCode.Q);
         Assert.False(reader.enabled);
         PlacePlayer(6);
-        Tap(KeyCode.Q);
-        Host.Frame();
+        Hold(2, KeyCode.D, KeyCode.Q);
+        float x = Player.transform.position.x;
+        Hold(30, KeyCode.D);
+        Assert.Equal(x, Player.transform.position.x);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(reader.enabled);
         Assert.Equal("The key opens the door past the switches.", Find<Text>("NoteText").text);
