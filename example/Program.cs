@@ -86,8 +86,8 @@ public static class Program
         return false;
     }
 
-    // Prints what changed since the last frame: the menu entry, the player, the boss, the editor's
-    // window, and texts and canvases that are shown or hidden.
+    // Prints what changed since the last frame: the menu entry, the player, the boss, where a grid-snapped
+    // object stands, the time scale, the editor's window, and texts and canvases that are shown or hidden.
     static void Report()
     {
         Dictionary<string, string> now = new Dictionary<string, string>();
@@ -102,10 +102,12 @@ public static class Program
                 now["health"] = health.health.ToString("0");
                 now["stamina"] = o.GetComponent<TimeController>().Stamina.ToString("0.0");
             }
+            if (o.GetComponent<EditModeGridSnap>() != null) now[o.name + " at"] = $"({Round(o.transform.position.x)}, {Round(o.transform.position.y)}, {Round(o.transform.position.z)})";
             if (o.GetComponent<KikstarterBossBehaviour>() is KikstarterBossBehaviour boss) now["boss attacking"] = boss.isAttacking.ToString();
             if (o.GetComponent<Text>() is Text text) now["text " + o.name] = text.enabled && text.text != "" ? "\"" + text.text.Trim().Replace("\n ", " / ") + "\"" : "hidden";
             if (o.GetComponent<Canvas>() is Canvas canvas) now["canvas " + o.name] = canvas.enabled ? "shown" : "hidden";
         }
+        now["time scale"] = Time.timeScale.ToString("0.0");
         if (Host.Shown != null) now["window"] = $"{Host.Shown.GetType().Name} {XMLEditor.processPath}";
         // A thing hidden from the start is not news; one hidden after it was shown is.
         foreach (var pair in now.Where(p => shown.TryGetValue(p.Key, out string before) ? before != p.Value : p.Value != "hidden"))

@@ -31,9 +31,9 @@ public class NotesController : MonoBehaviour
             uiCanvas.enabled = true;
             textReader.note = note;
         }
-        else
+        else if (uiCanvas.enabled && textReader.note == note)
         {
-            // Runs every frame while closed, so every closed note keeps timeScale at 1.
+            // Runs once, in the frame after Q closes this note, while the reader still shows it.
             uiCanvas.enabled = false;
             Time.timeScale = 1f;
             Player.GetComponent<PlayerMovementController>().enabled = true;

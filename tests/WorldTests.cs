@@ -110,6 +110,17 @@ public class WorldTests : Play
     }
 
     [Fact]
+    public void WithTheNoteClosedPHoldsThePlayer()
+    {
+        PlacePlayer(2);
+        Tap(KeyCode.P);
+        float x = Player.transform.position.x;
+        Hold(30, KeyCode.D);
+        Assert.Equal(x, Player.transform.position.x);
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
     public void TheTypewriterTypesTheWholeInputOneCharacterAFrame()
     {
         Text output = Find<Text>("TypeWriterOutput");
