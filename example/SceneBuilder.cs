@@ -360,8 +360,6 @@ public static class SceneBuilder
         thrower.detectionRadius = 3;
         thrower.AproachDistance = 1;
         thrower.speed = -1;
-        // Only closing in fills the timer.
-        thrower.actualTime = 0;
         return thrower;
     }
 
@@ -382,7 +380,6 @@ public static class SceneBuilder
         CentinelBombController controller = bomb.AddComponent<CentinelBombController>();
         controller.ps = bomb.AddComponent<ParticleSystem>();
         controller.damage = 20;
-        controller.detonationTime = 0;
         controller.playerMask = 1 << PlayerLayer;
         centinel.missile = bomb;
         return centinel;

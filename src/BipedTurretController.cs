@@ -37,9 +37,9 @@ public class BipedTurretController : MonoBehaviour
             if (actualTime > coolDown)
             {                
                 missileShooted = Instantiate(missile, new Vector2(shootPoint.position.x, shootPoint.position.y), transform.rotation);
-                // deltaTime already includes timeScale, so dividing by it keeps shot speed steady
-                // in slow motion. At 60 fps: 0.0167 × 0.5 × 100 ≈ 0.83 units/s.
-                missileShooted.GetComponent<Rigidbody2D>().velocity = transform.TransformDirection(Vector2.right * Time.deltaTime * shootSpeed * 100 * (1/Time.timeScale));
+                // The physics step, not the frame's time, keeps shot speed steady at any frame rate
+                // and in slow motion. At a 0.02 s step: 0.02 × 0.5 × 100 = 1 unit/s.
+                missileShooted.GetComponent<Rigidbody2D>().velocity = transform.TransformDirection(Vector2.right * Time.fixedDeltaTime * shootSpeed * 100);
                 actualTime = 0;
             }
         }

@@ -67,7 +67,7 @@ public class CameraController : MonoBehaviour
                 transform.position = new Vector3(playerPosition.transform.position.x, playerPosition.transform.position.y, -10); 
             }
 
-        if (isShakcing == true)
+        if (isShakcing == true && playerPosition != null)
         {
 
             // Only x and y jitter here, and z stays at the start value.
@@ -84,7 +84,7 @@ public class CameraController : MonoBehaviour
             }
             else
             {
-                transform.localPosition = playerPosition.transform.position;
+                transform.localPosition = new Vector3(playerPosition.transform.position.x, playerPosition.transform.position.y, -10);
 
                 isShakcing = false;
             }

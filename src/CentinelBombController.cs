@@ -43,15 +43,18 @@ public class CentinelBombController : MonoBehaviour
     void CountDown()
     {
         
-        if(DetonationCountdown >= detonationTime)
+        if(DetonationCountdown >= 0f)
         {
             DetonationCountdown -= Time.deltaTime;
 
         }
         else if(DetonationCountdown < 0f)
         {
-            audioSource.Play();
-            ps.Play();
+            if (!audioSource.isPlaying)
+            {
+                audioSource.Play();
+                ps.Play();
+            }
             // The assignment keeps the overlap result. Null means no player-layer collider is in
             // range.
             if (overlapContent = Physics2D.OverlapCircle(this.gameObject.transform.position, detonationRadius, playerMask))

@@ -73,6 +73,7 @@ public class DialogueBoxBackgroundController : MonoBehaviour
             if (x <= 1f && y <= 1f)
             {
                 deploying = true;
+                retiring = false;
             }
         }
     }
@@ -80,11 +81,9 @@ public class DialogueBoxBackgroundController : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            // Retiring starts only once the box is fully deployed.
-            if(x >= 1f && y >= 1f)
-            {
-                retiring = true;
-            }
+            // Retiring starts at once and stops a growth still under way.
+            deploying = false;
+            retiring = true;
         }
     }
 }

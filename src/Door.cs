@@ -30,7 +30,7 @@ public class Door : MonoBehaviour
             // Each started coroutine lowers alpha by 0.01 once, so the fade takes about 100
             // frames.
             StartCoroutine(FadeOff());
-            Player.GetComponent<SpriteRenderer>().material.color = new Color(255f, 255f, 255f, playerAlpha);
+            Player.GetComponent<SpriteRenderer>().material.color = new Color(1f, 1f, 1f, playerAlpha);
             Player.GetComponent<PlayerMovementController>().enabled = false;
             Player.GetComponent<TimeController>().enabled = false;
             Player.GetComponent<WeaponController>().haveGun = false;

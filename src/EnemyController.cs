@@ -42,7 +42,7 @@ public class EnemyController : MonoBehaviour
         }
         else if(isRigt == 1)
         {
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
         }
         if (overlapContent = Physics2D.OverlapCircle(gameObject.transform.position, detectionRadius, playerMask))
         {

@@ -18,7 +18,7 @@ public class FatassController : MonoBehaviour
     public float detectionRadius = .5f;
     public float shootSpeed = .5f;
     public float coolDown = 1f;
-    public float actualTime = 1f;
+    public float actualTime = 0f;
     public float speed = .5f;
     public float AproachDistance = .5f;
     public float direction = 180;
@@ -47,7 +47,7 @@ public class FatassController : MonoBehaviour
         if (isRigt == -1)
             transform.rotation = new Quaternion(0, 180, 0, 0);
         else if (isRigt == 1)
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
         if (overlapContent =  Physics2D.OverlapCircle(gameObject.transform.position, detectionRadius, playerMask))
         {
             // Walks forward until within AproachDistance; once close, the timer is forced to full
@@ -55,7 +55,7 @@ public class FatassController : MonoBehaviour
             if(Vector2.Distance(overlapContent.transform.position, gameObject.transform.position) > AproachDistance)
             transform.Translate(new Vector2(1,0) * Time.deltaTime * -speed);
             else{
-                actualTime = 1;
+                actualTime = coolDown;
             }
             if(actualTime >= coolDown)
             {

@@ -20,6 +20,7 @@ public class FollowPlayer : MonoBehaviour
     {
         // The player is looked up each frame so a respawned player is followed too.
         playerPosition = GameObject.FindGameObjectWithTag("Player");
-        transform.position = new Vector3(playerPosition.transform.position.x, playerPosition.transform.position.y, playerPosition.transform.position.z + zOffset);
+        if (playerPosition != null)
+            transform.position = new Vector3(playerPosition.transform.position.x, playerPosition.transform.position.y, playerPosition.transform.position.z + zOffset);
     }
 }

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public class GameController : MonoBehaviour
 {
-    public GameController instance;
+    public static GameController instance;
     public int firstLevel = 4;
     public int NextLevel;
     public int currentFloor;

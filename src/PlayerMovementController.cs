@@ -81,7 +81,7 @@ public class PlayerMovementController : MonoBehaviour
         {
             realSpeed = speed * (1/ (timeSpeed));
     
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
             if (isGrounded == true)
             {
                 // On the ground speed is divided by timeScale so slowed time does not slow the
@@ -135,21 +135,23 @@ public class PlayerMovementController : MonoBehaviour
         {
             if (inStair == true)
             {
-                // On stairs a jump is a small upward step rather than a physics impulse.
-                transform.Translate(new Vector2(0, 1) * Time.deltaTime * (stairsJumpSpeed)* 1/(Time.timeScale));
+                // On stairs a jump is a small upward step of one physics step's worth rather than a
+                // physics impulse.
+                transform.Translate(new Vector2(0, 1) * Time.fixedDeltaTime * (stairsJumpSpeed));
             }
             else if (isGrounded == true || inBullet == true)
             {
                 
-                // Below a timeScale of 0.6 the impulse is scaled by 1/timeScale so jumps still
-                // reach full height in slow time.
+                // The impulse is one physics step's worth, whatever the frame rate. From a timeScale
+                // of 0.6 up it scales with timeScale; below that it is whole, so jumps still reach
+                // full height in slow time.
                 if(Time.timeScale >= .6f)
                 {
-                    rb.AddForce(new Vector2(0, 1) * Time.deltaTime * 100 * jumpForce, ForceMode2D.Impulse);
+                    rb.AddForce(new Vector2(0, 1) * Time.fixedDeltaTime * Time.timeScale * 100 * jumpForce, ForceMode2D.Impulse);
                 }
                 else
                 {
-                    rb.AddForce(new Vector2(0, 1) * Time.deltaTime * 100 * jumpForce * (1/Time.timeScale), ForceMode2D.Impulse);
+                    rb.AddForce(new Vector2(0, 1) * Time.fixedDeltaTime * 100 * jumpForce, ForceMode2D.Impulse);
 
                 }
 

@@ -22,8 +22,10 @@ public class RecoverUp : MonoBehaviour
     {
         if(collision.gameObject.tag == "Player")
         {
-            // Health refills to 100 and stamina to MaxStamina. Either way, the pickup is
-            // destroyed.
+            // Health refills to 100 and stamina to MaxStamina, on the player touching it, who may
+            // be a clone spawned since Start. Either way, the pickup is destroyed.
+            HC = collision.gameObject.GetComponent<HealthController>();
+            TC = collision.gameObject.GetComponent<TimeController>();
             if(healthMode == true)
             {
                 HC.health = 100f;

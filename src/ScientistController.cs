@@ -31,6 +31,7 @@ public class ScientistController : MonoBehaviour
         // The player and its health are looked up every frame, so a replaced player object is
         // picked up again.
         Player = GameObject.FindGameObjectWithTag("Player");
+        if (Player == null) return;
         hc = Player.GetComponent<HealthController>();
         turn();
         shoot();
@@ -84,7 +85,7 @@ public class ScientistController : MonoBehaviour
         if (isRight == false)
             transform.rotation = new Quaternion(0, 180, 0, 0);
         else if (isRight == true)
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
     }
     void OnDrawGizmos()
     {

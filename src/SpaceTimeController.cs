@@ -96,15 +96,11 @@ public class SpaceTimeController : MonoBehaviour
     {
         // Holds about maxSeconds of frames, e.g. 5 s at 0.02 s per frame is 250 entries; newest is
         // at index 0.
-        if (positions.Count > Mathf.Round(maxSeconds * (1/Time.deltaTime) )   )
+        while (positions.Count > Mathf.Round(maxSeconds * (1/Time.deltaTime) )   )
         {
             positions.RemoveAt(positions.Count - 1);
         }
-        else
-        {
-            
-            positions.Insert(0, transform.position);
-        }
+        positions.Insert(0, transform.position);
 
         
     }

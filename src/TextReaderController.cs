@@ -8,7 +8,11 @@ public class TextReaderController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        note = new TextAsset();
+        // An empty note stands in only when none is assigned.
+        if (note == null)
+        {
+            note = new TextAsset();
+        }
     }
 
     // Update is called once per frame

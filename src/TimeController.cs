@@ -43,7 +43,9 @@ public class TimeController : MonoBehaviour
     void FixedUpdate()
     {
 
-        if (Input.GetKeyDown(KeyCode.Keypad4) || Input.GetKeyDown("joystick button 5"))
+        // Read from the held keys, so a press or release on a frame with no step, or while this is
+        // disabled, is not lost.
+        if ((Input.GetKey(KeyCode.Keypad4) || Input.GetKey("joystick button 5")) && !isActive)
         {
             Time.timeScale = timeSpeed;
             isActive = true;
@@ -68,7 +70,7 @@ public class TimeController : MonoBehaviour
                 }
             }
         }
-        if(Input.GetKeyUp(KeyCode.Keypad4) || Input.GetKeyUp("joystick button 5"))
+        else if(isActive)
         {
             Time.timeScale = 1;
             isActive = false;

@@ -33,9 +33,9 @@ public class TurretController : MonoBehaviour
             if(actualTime >= coolDown)
             {
                     missileShooted = Instantiate(missile, new Vector2(shootPoint.position.x, shootPoint.position.y), transform.rotation);
-                    // Speed is multiplied by deltaTime and divided by timeScale, so it stays
-                    // constant when time is slowed.
-                    missileShooted.GetComponent<Rigidbody2D>().velocity = transform.TransformDirection(Vector2.right *Time.deltaTime * shootSpeed *100 * (1/Time.timeScale));
+                    // Speed is multiplied by the physics step, not the frame's time, so it stays
+                    // constant at any frame rate and when time is slowed.
+                    missileShooted.GetComponent<Rigidbody2D>().velocity = transform.TransformDirection(Vector2.right *Time.fixedDeltaTime * shootSpeed *100);
                     actualTime = 0;
             }
         }

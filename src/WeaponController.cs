@@ -18,8 +18,9 @@ public class WeaponController : MonoBehaviour
         if (haveGun && (Input.GetKeyDown(KeyCode.Keypad5) || Input.GetKeyDown("joystick button 2")))
         {
             bulletShooted = Instantiate(bullet, new Vector2(shootPoint.position.x, shootPoint.position.y), transform.rotation);
-            // Divided by timeScale like the turrets' shots, so slowed time does not slow the bullet.
-            bulletShooted.GetComponent<Rigidbody2D>().velocity = transform.TransformDirection(Vector2.right * Time.deltaTime * shootSpeed * 100 * (1/Time.timeScale));
+            // A physics step's worth like the turrets' shots, so neither the frame rate nor slowed
+            // time changes the bullet's speed.
+            bulletShooted.GetComponent<Rigidbody2D>().velocity = transform.TransformDirection(Vector2.right * Time.fixedDeltaTime * shootSpeed * 100);
         }
     }
 }

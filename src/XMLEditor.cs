@@ -26,8 +26,8 @@ public class XMLEditor : EditorWindow
             path = EditorUtility.OpenFilePanel("Open XML editor", "", "exe");
         }
         GUILayout.Label("Xml editor path", EditorStyles.boldLabel);
-        // Open launches whatever processPath holds, which is the value of this field.
-        processPath = EditorGUILayout.TextField("Executable path", path);
+        // Open launches whatever processPath holds, which is the value of this field, kept in path.
+        processPath = path = EditorGUILayout.TextField("Executable path", path);
         if (GUILayout.Button("Open"))
         {
             OpenXML();
@@ -36,17 +36,17 @@ public class XMLEditor : EditorWindow
 
     void OpenXML()
     {
-        // A failed start is caught and printed, so the window keeps working.
+        // A failed start is caught and logged to the editor's console, so the window keeps working.
         try
         {
-            Process p = new Process();
+            using Process p = new Process();
             // Starts the executable with no arguments, so no file is passed to it.
             p.StartInfo.FileName = processPath;
             p.Start();
         }
         catch (Exception e)
         {
-            Console.WriteLine(e);
+            UnityEngine.Debug.Log(e);
         }
     }
 }

@@ -224,6 +224,9 @@ namespace UnityEngine
 
         public static float timeScale { get => scale; set => scale = value; }
         public static float deltaTime => Host.FrameTime * scale;
+        // The physics step setting: one frame at the default frame time, as the stand-in steps once a
+        // frame. Unlike deltaTime it does not follow the frame time.
+        public static float fixedDeltaTime { get; set; } = 1f / 60f;
         public static float time { get; internal set; }
         internal static float realtimeSinceStartup { get; set; }
     }

@@ -31,7 +31,7 @@ namespace UnityEditor
 
     public static class EditorGUILayout
     {
-        public static string TextField(string label, string text) => text;
+        public static string TextField(string label, string text) => UnityEngine.Host.Typed ?? text;
     }
 
     public static class EditorStyles

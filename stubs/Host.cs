@@ -24,6 +24,7 @@ namespace UnityEngine
         public static EditorWindow Shown;
         public static string PickedFile;
         internal static string Clicked;
+        internal static string Typed;
         // The script execution order by type, as the project's settings give it; 0 for the others.
         public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
         static readonly Dictionary<GameObject, (Component target, string method)> wired = new Dictionary<GameObject, (Component, string)>();
@@ -128,6 +129,14 @@ namespace UnityEngine
             Clicked = null;
         }
 
+        // Draws the shown window's GUI once with the text typed into its text field.
+        public static void Type(string text)
+        {
+            Typed = text;
+            Click((string)null);
+            Typed = null;
+        }
+
         public static void Reset()
         {
             Engine.Clear();
@@ -136,6 +145,7 @@ namespace UnityEngine
             Input.down.Clear();
             Input.up.Clear();
             Input.axes.Clear();
+            FrameTime = 1f / 60f;
             Time.timeScale = 1f;
             Time.time = 0f;
             Time.realtimeSinceStartup = 0f;

@@ -19,6 +19,7 @@ public class EnemyTests : Play
     [Fact]
     public void TheTurretFiresInRangeEveryCoolDownAndItsMissileHurtsBlinksAndShakesOnce()
     {
+        TurretController turret = Find<TurretController>("Turret");
         PlacePlayer(25);
         Host.Frame(60);
         Assert.Null(GameObject.Find("Missile"));
@@ -33,6 +34,11 @@ public class EnemyTests : Play
         Assert.True(Camera.main.GetComponent<CameraController>().isShakcing);
         Host.Frame(60);
         Assert.Equal(80f, Health);
+        // A slower frame rate fires no faster shot.
+        Host.FrameTime = 1 / 30f;
+        GameObject shot = turret.missileShooted;
+        for (int i = 0; i < 60 && ReferenceEquals(shot, turret.missileShooted); i++) Host.Frame();
+        Assert.Equal(-5f, turret.missileShooted.GetComponent<Rigidbody2D>().velocity.x, 2);
     }
 
     [Fact]
@@ -94,6 +100,8 @@ public class EnemyTests : Play
         Host.Frame(10);
         Assert.True(thrower);
         Assert.True(thrower.transform.position.x < 60);
+        // Closing in fills the timer to whatever coolDown is.
+        thrower.coolDown = 2;
         Host.Frame(30);
         Assert.False(thrower);
         Assert.True(Health <= 50);

@@ -21,6 +21,9 @@ public class MenuTests : Play
         Host.Load("Credits");
         Host.Frame();
         Assert.Single(Host.Objects, o => o.GetComponent<GameController>() != null);
+        Host.Load("Bootstrap");
+        Host.Frame();
+        Assert.Single(Host.Objects, o => o.GetComponent<GameController>() != null);
         Gc.NextLevel = 7;
         Gc.Save();
         using (BinaryReader reader = new BinaryReader(File.OpenRead(SavePath))) Assert.Equal(7, reader.ReadInt32());

@@ -45,11 +45,15 @@ public class PlayerTests : Play
     {
         Assert.Equal(1f, Get<Rigidbody2D>().gravityScale);
         Tap(KeyCode.Space);
+        float jump = Get<Rigidbody2D>().velocity.y;
         Host.Frame(5);
         Assert.True(Player.transform.position.y > 0.3f);
         Assert.Equal(4f, Get<Rigidbody2D>().gravityScale);
         Host.Frame(60);
         Assert.Equal(0f, Player.transform.position.y, 1);
+        Host.FrameTime = 1 / 30f;
+        Tap(KeyCode.Space);
+        Assert.Equal(jump, Get<Rigidbody2D>().velocity.y, 2);
     }
 
     [Fact]
@@ -96,6 +100,14 @@ public class PlayerTests : Play
         float spent = tc.Stamina;
         Host.Frame(100);
         Assert.Equal(spent + 0.1f, tc.Stamina, 3);
+        // Let go while paused, the power is off once the game goes on.
+        Host.Hold(new[] { KeyCode.Keypad4 });
+        Host.Frame();
+        Hold(2, KeyCode.Keypad4, KeyCode.P);
+        Tap(KeyCode.P);
+        Host.Frame();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(tc.isActive);
     }
 
     [Fact]
@@ -124,6 +136,16 @@ public class PlayerTests : Play
         Assert.False(Find<Renderer>("InvertColorMask").enabled);
         Assert.False(Get<Rigidbody2D>().isKinematic);
         Assert.Equal(1f, sounds[0].volume);
+    }
+
+    [Fact]
+    public void AFullRecordStillRecordsEveryFrame()
+    {
+        Get<SpaceTimeController>().maxSeconds = 0.25f;
+        Hold(40, KeyCode.D);
+        float x = Player.transform.position.x;
+        Hold(5, KeyCode.R);
+        Assert.Equal(x - 4 * 2 / 60f, Player.transform.position.x, 2);
     }
 
     [Fact]
@@ -205,6 +227,8 @@ public class PlayerTests : Play
         Assert.Equal(0f, Player.transform.position.x, 1);
         Assert.Equal(0f, Get<TimeController>().Stamina, 2);
         Assert.Same(Get<HealthController>(), Get<TimeController>().hc);
+        Hold(50, KeyCode.A);
+        Assert.InRange(Get<TimeController>().Stamina, 2f, 2.1f);
     }
 
     [Fact]

@@ -77,6 +77,19 @@ public class WorldTests : Play
         Assert.False(sign.bgDialogue.deployed);
         Assert.False(sign.guiText.enabled);
         Assert.False(sign.bgDialogue.bgImage.enabled);
+        // Left while growing, the box retires; entered while retiring, it grows again.
+        PlacePlayer(3);
+        Host.Frame(5);
+        PlacePlayer(0);
+        Host.Frame(25);
+        Assert.False(sign.bgDialogue.bgImage.enabled);
+        PlacePlayer(3);
+        Host.Frame(25);
+        PlacePlayer(0);
+        Host.Frame(5);
+        PlacePlayer(3);
+        Host.Frame(25);
+        Assert.True(sign.bgDialogue.bgImage.transform.localScale.x >= 1f);
     }
 
     [Fact]
@@ -92,6 +105,7 @@ public class WorldTests : Play
     public void QInANoteOpensItHoldingThePlayerAndStoppingTimeAndQAgainClosesIt()
     {
         Canvas reader = Find<Canvas>("TextReader");
+        SceneBuilder.Trigger("Note2", new Vector2(-8, 0), new Vector2(0.5f, 0.5f)).AddComponent<NotesController>().note = new TextAsset("Another note.");
         PlacePlayer(4);
         Tap(KeyCode.Q);
         Assert.False(reader.enabled);
@@ -107,6 +121,17 @@ public class WorldTests : Play
         Host.Frame();
         Assert.Equal(1f, Time.timeScale);
         Assert.False(reader.enabled);
+    }
+
+    [Fact]
+    public void AReaderShowsTheNoteItIsGiven()
+    {
+        TextReaderController reader = SceneBuilder.Add<TextReaderController>("Reader");
+        reader.note = new TextAsset("Given.");
+        reader.gameObject.AddComponent<Canvas>();
+        reader.uiText = SceneBuilder.Add<Text>("ReaderText");
+        Host.Frame();
+        Assert.Equal("Given.", reader.uiText.text);
     }
 
     [Fact]
@@ -211,5 +236,11 @@ public class WorldTests : Play
         Host.Click("Open");
         Console.SetOut(console);
         Assert.Contains("missing", printed.ToString());
+        // A path typed into the field is the one Open starts.
+        File.Delete(Path.Combine(data, "started"));
+        Host.Type(script);
+        Host.Click("Open");
+        for (int i = 0; i < 50 && !File.Exists(Path.Combine(data, "started")); i++) Thread.Sleep(100);
+        Assert.True(File.Exists(Path.Combine(data, "started")));
     }
 }
