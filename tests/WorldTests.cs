@@ -221,13 +221,19 @@ public class WorldTests : Play
         Assert.Single(Host.Windows);
         Assert.IsType<XMLEditor>(Host.Shown);
         string script = Path.Combine(data, "editor.sh");
-        File.WriteAllText(script, "#!/bin/sh\ntouch " + Path.Combine(data, "started") + "\n");
+        string started = Path.Combine(data, "started");
+        // The editor runs on its own, so its start is awaited.
+        void AssertStarted()
+        {
+            for (int i = 0; i < 50 && !File.Exists(started); i++) Thread.Sleep(100);
+            Assert.True(File.Exists(started));
+        }
+        File.WriteAllText(script, "#!/bin/sh\ntouch " + started + "\n");
         File.SetUnixFileMode(script, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
         Host.PickedFile = script;
         Host.Click("Executable file");
         Host.Click("Open");
-        for (int i = 0; i < 50 && !File.Exists(Path.Combine(data, "started")); i++) Thread.Sleep(100);
-        Assert.True(File.Exists(Path.Combine(data, "started")));
+        AssertStarted();
         TextWriter console = Console.Out;
         StringWriter printed = new StringWriter();
         Console.SetOut(printed);
@@ -237,10 +243,9 @@ public class WorldTests : Play
         Console.SetOut(console);
         Assert.Contains("missing", printed.ToString());
         // A path typed into the field is the one Open starts.
-        File.Delete(Path.Combine(data, "started"));
+        File.Delete(started);
         Host.Type(script);
         Host.Click("Open");
-        for (int i = 0; i < 50 && !File.Exists(Path.Combine(data, "started")); i++) Thread.Sleep(100);
-        Assert.True(File.Exists(Path.Combine(data, "started")));
+        AssertStarted();
     }
 }
