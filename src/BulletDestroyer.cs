@@ -20,7 +20,7 @@ public class BulletDestroyer : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if(collision.gameObject.tag == "Player"){
-            Destroy(bullet.gameObject);
+            Destroy(bullet);
         }
     }
 }

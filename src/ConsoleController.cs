@@ -54,10 +54,10 @@ public class ConsoleController : MonoBehaviour
 
         // Commands must match exactly, including case and spacing. Anything else is echoed back as
         // not understood.
-        switch (input.ToString())
+        switch (input)
         {
             default:
-                Text.text += "\n Can't understand " + input.ToString();
+                Text.text += "\n Can't understand " + input;
                 break;
 
             case "Quit":

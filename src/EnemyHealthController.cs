@@ -14,7 +14,7 @@ public class EnemyHealthController : MonoBehaviour
         cc = Camera.main.GetComponent<CameraController>();
         // Drop and roll are fixed at spawn, not at death. Integer Range excludes the max, giving
         // indices 0..Length-1.
-        selectedDrop = Mathf.FloorToInt(Random.Range(0, drops.Length));
+        selectedDrop = Random.Range(0, drops.Length);
         diceRoll = Random.Range(0, 100);
     }
 
@@ -27,7 +27,7 @@ public class EnemyHealthController : MonoBehaviour
             // rolls drop.
             if(diceRoll >= probabilityPercentage)
             {
-                Instantiate(drops[selectedDrop], new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z), Quaternion.identity);
+                Instantiate(drops[selectedDrop], this.transform.position, Quaternion.identity);
             }
             // Destroy takes effect at the end of the frame, so the shake flag below is still set.
             Destroy(gameObject);

@@ -37,7 +37,7 @@ public class KikstarterBossBehaviour : MonoBehaviour
         // The phase thresholds are fractions of this starting value.
         initialHealth = this.health;
         // Home point used in phase 1 attack 2.
-        initialPosition = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
+        initialPosition = this.transform.position;
         actualPosition = this.transform.position;
         audioSource = this.GetComponent<AudioSource>();
         animator = this.GetComponent<Animator>();
@@ -162,8 +162,7 @@ public class KikstarterBossBehaviour : MonoBehaviour
             if(isAttacking)
             {
                 Debug.Log("Hit");
-                GameObject player = collision.gameObject;
-                player.GetComponent<HealthController>().health -= 20;
+                collision.gameObject.GetComponent<HealthController>().health -= 20;
             }
             
         }

@@ -20,9 +20,6 @@ public class MenuCanvasEnabler : MonoBehaviour
     /// </summary>
     public void EnableCanvas()
     {
-        Canvas CanvasTC;
-
-        CanvasTC = Canvas.GetComponent<Canvas>();
-        CanvasTC.enabled = true;
+        Canvas.GetComponent<Canvas>().enabled = true;
     }
 }

@@ -19,7 +19,7 @@ public class SceneController : MonoBehaviour
         {
             if (spawner != null)
             {
-                player = Instantiate(playerPrefab, new Vector3(spawner.transform.position.x, spawner.transform.position.y, spawner.transform.position.z), Quaternion.identity);
+                player = Instantiate(playerPrefab, spawner.transform.position, Quaternion.identity);
                 // Spawned players are always marked as clones.
                 player.GetComponent<TimeController>().isClone = true;
             }

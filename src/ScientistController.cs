@@ -57,7 +57,7 @@ public class ScientistController : MonoBehaviour
         if (Physics2D.Linecast(gameObject.transform.position, frontDetector.transform.position, playerMask))
         {
             lr.enabled =true;
-            lr.SetPosition(0, new Vector3(shootPoint.transform.position.x, shootPoint.transform.position.y, shootPoint.transform.position.z));
+            lr.SetPosition(0, shootPoint.transform.position);
             lr.SetPosition(1, shootEnd.transform.position);
             lr.startWidth = Random.Range(0.015f, 0.05f);
             // Damage is taken per frame, not per second, so the total drain grows with the frame

@@ -23,8 +23,8 @@ public class SpaceTimeController : MonoBehaviour
         positions = new List<Vector3>();
         // Index 0 is taken as the music and index 1 as the rewind sound, so the camera needs at
         // least two AudioSources.
-        rewindSFX = GameObject.FindGameObjectWithTag("MainCamera").gameObject.GetComponents<AudioSource>();
-        vhs = GameObject.FindGameObjectWithTag("MainCamera").gameObject.GetComponents<VHS>();
+        rewindSFX = GameObject.FindGameObjectWithTag("MainCamera").GetComponents<AudioSource>();
+        vhs = GameObject.FindGameObjectWithTag("MainCamera").GetComponents<VHS>();
         invertColorMask = GameObject.Find("InvertColorMask");
         Player = GameObject.FindGameObjectWithTag("Player");
         OpenedPortal = GameObject.FindGameObjectWithTag("Portal");

@@ -54,7 +54,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public T AddComponent<T>() where T : Component
         {
