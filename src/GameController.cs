@@ -16,7 +16,7 @@ public class GameController : MonoBehaviour
     public int nextFloor = -99;
     public bool created = false;
     public Text floor;
-    public Scene interStarstage;
+    public Scene activeScene;
     public List<string> Scenes = new List<string>();
 
     void Awake()
@@ -49,9 +49,9 @@ public class GameController : MonoBehaviour
     private void Update()
     {
         currentFloor = nextFloor;
-        interStarstage = SceneManager.GetActiveScene();
+        activeScene = SceneManager.GetActiveScene();
 
-        if (interStarstage.name == "InterStage")
+        if (activeScene.name == "InterStage")
         {
         }
     }

@@ -1,5 +1,5 @@
 // A stand-in for the Unity engine: the frame loop, the 2D physics step, destroying, copying and the
-// scene switch, as PLAN.md's "What the scripts rely on" lays them out. The host drives it (Host.cs).
+// scene switch, in the order the scripts rely on. The host drives it (Host.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
