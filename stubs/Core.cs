@@ -225,7 +225,7 @@ namespace UnityEngine
         public static float deltaTime => Host.FrameTime * scale;
         // The physics step setting: one frame at the default frame time, as the stand-in steps once a
         // frame. Unlike deltaTime it does not follow the frame time.
-        public static float fixedDeltaTime { get; set; } = 1f / 60f;
+        public static float fixedDeltaTime { get; } = 1f / 60f;
         public static float time { get; internal set; }
         internal static float realtimeSinceStartup { get; set; }
     }
@@ -250,7 +250,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetKey(string name) => GetKey(Key(name));
         public static bool GetKeyDown(string name) => GetKeyDown(Key(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(Key(name));
 
         public static float GetAxisRaw(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0f;
 
